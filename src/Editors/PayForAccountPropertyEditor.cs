@@ -6,7 +6,6 @@ using DevExpress.ExpressApp.Model;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Win.Core;
 using DevExpress.ExpressApp.Win.Editors;
-using DevExpress.ExpressApp.Win.Layout;
 using DevExpress.Persistent.Base;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -17,7 +16,6 @@ using PelriNo.BO.AP;
 using PelriNo.BO.AR;
 using PelriNo.BO.GL;
 using PelriNo.Base.Win.Editors;
-using PelriNo.Common;
 
 namespace PelriNo.Accounting.Win.Editors {
     /// <summary>

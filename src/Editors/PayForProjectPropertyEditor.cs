@@ -6,7 +6,6 @@ using DevExpress.ExpressApp.Model;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Win.Core;
 using DevExpress.ExpressApp.Win.Editors;
-using DevExpress.ExpressApp.Win.Layout;
 using DevExpress.Persistent.Base;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -14,7 +13,6 @@ using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using PelriNo.BO;
 using PelriNo.Base.Win.Editors;
-using PelriNo.Common;
 
 namespace PelriNo.Accounting.Win.Editors {
     /// <summary>

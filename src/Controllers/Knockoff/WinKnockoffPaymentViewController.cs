@@ -2,7 +2,6 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Win;
-using DevExpress.ExpressApp.Win.Layout;
 using PelriNo.BO;
 using System;
 
