@@ -1,0 +1,43 @@
+using System.Linq;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Win;
+using DevExpress.XtraGrid.Views.Grid;
+using PelriNo.Accounting.Win;
+using PelriNo.BO;
+
+namespace PelriNo.Accounting.Win.Tests {
+    /// <summary>
+    /// An application with the module set up, and the user's ways into it.
+    /// </summary>
+    public abstract class AccountingTestBase {
+        protected readonly WinApplication application = new WinApplication();
+        protected readonly IObjectSpace objectSpace;
+
+        protected AccountingTestBase() {
+            application.Modules.Add(new WinAccountingModule());
+            application.Setup();
+            objectSpace = application.CreateObjectSpace();
+        }
+
+        protected Frame Show(View view) {
+            application.ShowViewStrategy.ShowView(new ShowViewParameters { CreatedView = view }, new ShowViewSource(null, null));
+            return application.ShowViewStrategy.Windows.Last();
+        }
+
+        protected AccountDoc Doc(string party, decimal amount, decimal paidAmt) {
+            AccountDoc doc = objectSpace.CreateObject<AccountDoc>();
+            doc.Party = party;
+            doc.Amount = amount;
+            doc.PaidAmt = paidAmt;
+            return doc;
+        }
+
+        protected static void Type(GridView grid, int rowHandle, string fieldName, object value) {
+            grid.FocusedRowHandle = rowHandle;
+            grid.FocusedColumn = grid.Columns[fieldName];
+            grid.ShowEditor();
+            grid.ActiveEditor.EditValue = value;
+            grid.CloseEditor();
+        }
+    }
+}
