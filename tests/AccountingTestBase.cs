@@ -1,9 +1,15 @@
 using System.Linq;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Win;
+using DevExpress.ExpressApp.Win.Editors;
 using DevExpress.XtraGrid.Views.Grid;
 using PelriNo.Accounting.Win;
 using PelriNo.BO;
+using PelriNo.Interfaces;
+using Xunit;
+
+// ViewHelper keeps the one application of the process, so tests with applications of their own run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace PelriNo.Accounting.Win.Tests {
     /// <summary>
@@ -30,6 +36,17 @@ namespace PelriNo.Accounting.Win.Tests {
             doc.Amount = amount;
             doc.PaidAmt = paidAmt;
             return doc;
+        }
+
+        protected Knockoff NewKnockoff(IKnockoffPayment payment, string party) {
+            Knockoff knockoff = objectSpace.CreateObject<Knockoff>();
+            knockoff.Payment = payment;
+            knockoff.Party = party;
+            return knockoff;
+        }
+
+        protected static GridView Grid(View listView) {
+            return ((GridListEditor)((ListView)listView).Editor).GridView;
         }
 
         protected static void Type(GridView grid, int rowHandle, string fieldName, object value) {

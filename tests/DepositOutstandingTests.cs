@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.SystemModule;
-using DevExpress.ExpressApp.Win.Editors;
-using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using PelriNo.BO;
 using Xunit;
@@ -24,7 +22,7 @@ namespace PelriNo.Accounting.Win.Tests {
             transferred.TakenAmt = 80m;
             transferred.Checked = true;
             window = Show(application.CreateListView(objectSpace, typeof(DepositOutstandingItem), true));
-            grid = ((GridListEditor)((ListView)window.View).Editor).GridView;
+            grid = Grid(window.View);
         }
 
         DepositOutstandingItem Row(AccountDoc doc, DateTime documentDate) {
