@@ -46,8 +46,7 @@ namespace DevExpress.ExpressApp.Layout {
 
 namespace DevExpress.ExpressApp.Actions {
     public class SimpleAction {
-        public SimpleAction(Controller owner, string id, string category) { Id = id; }
-        public string Id { get; }
+        public SimpleAction(Controller owner, string id, string category) { }
         public BoolList Active { get; } = new BoolList();
         public event EventHandler Execute;
         public void DoExecute() {

@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors.Mask {
-    public enum MaskType { None, Numeric, DateTime }
+    public enum MaskType { None, Numeric }
 
     public class MaskProperties {
         public MaskType MaskType { get; set; }
@@ -75,9 +75,7 @@ namespace DevExpress.XtraEditors.Repository {
         public string EditMask { get { return Mask.EditMask; } set { Mask.EditMask = value; } }
     }
 
-    public class RepositoryItemDateEdit : RepositoryItemButtonEdit {
-        public override BaseEdit CreateEditor() => new DateEdit();
-    }
+    public class RepositoryItemDateEdit : RepositoryItemButtonEdit { }
 }
 
 namespace DevExpress.XtraEditors {
