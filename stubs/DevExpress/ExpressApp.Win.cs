@@ -49,9 +49,7 @@ namespace DevExpress.ExpressApp.Win.Editors {
             GridView = new GridView(collection);
             foreach (PropertyInfo property in view.ObjectType.GetProperties()) {
                 GridColumn column = new GridColumn { FieldName = property.Name, Caption = property.Name };
-                EditorAliasAttribute alias = property.GetCustomAttribute<EditorAliasAttribute>();
-                if (alias != null && view.Application.EditorTypes.TryGetValue(alias.Alias, out Type editorType))
-                    column.ColumnEdit = DXPropertyEditor.Create(editorType, view, property).CreateColumnEdit();
+                column.ColumnEdit = DXPropertyEditor.Create(view, property)?.CreateColumnEdit();
                 GridView.Columns.Add(column);
             }
             Control = GridView;
@@ -76,25 +74,28 @@ namespace DevExpress.ExpressApp.Win.Editors {
         protected virtual void SetupRepositoryItem(RepositoryItem item) { }
         protected virtual void SetRepositoryItemReadOnly(RepositoryItem item, bool readOnly) { item.ReadOnly = readOnly; }
 
-        internal static DXPropertyEditor Create(Type editorType, ObjectView view, PropertyInfo property) {
+        // The editor registered under the property's editor alias, or null when there is none.
+        internal static DXPropertyEditor Create(ObjectView view, PropertyInfo property) {
+            EditorAliasAttribute alias = property.GetCustomAttribute<EditorAliasAttribute>();
+            if (alias == null || !view.Application.EditorTypes.TryGetValue(alias.Alias, out Type editorType)) return null;
             DXPropertyEditor editor = (DXPropertyEditor)Activator.CreateInstance(editorType, view.ObjectType, new ModelMemberViewItem(property.Name));
             if (!property.CanWrite) editor.AllowEdit.SetItemValue("ReadOnly", false);
             (editor as IComplexViewItem)?.Setup(view.ObjectSpace, view.Application);
             return editor;
         }
+        void Setup(RepositoryItem item) {
+            SetupRepositoryItem(item);
+            SetRepositoryItemReadOnly(item, !AllowEdit.ResultValue);
+        }
         internal RepositoryItem CreateColumnEdit() {
             RepositoryItem item = CreateRepositoryItem();
-            if (item != null) {
-                SetupRepositoryItem(item);
-                SetRepositoryItemReadOnly(item, !AllowEdit.ResultValue);
-            }
+            if (item != null) Setup(item);
             return item;
         }
         internal override void CreateControl() {
             BaseEdit edit = (BaseEdit)CreateControlCore();
             Control = edit;
-            SetupRepositoryItem(edit.Properties);
-            SetRepositoryItemReadOnly(edit.Properties, !AllowEdit.ResultValue);
+            Setup(edit.Properties);
             PropertyInfo property = CurrentObject.GetType().GetProperty(Id);
             edit.EditValue = property.GetValue(CurrentObject);
             edit.Properties.EditValueChanged += (sender, e) => {

@@ -14,7 +14,6 @@ using DevExpress.ExpressApp.Model;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Updating;
 using DevExpress.ExpressApp.Win.Editors;
-using DevExpress.Persistent.Base;
 using DevExpress.XtraLayout;
 
 namespace DevExpress.Persistent.Base {
@@ -275,13 +274,14 @@ namespace DevExpress.ExpressApp {
             : base(application, objectSpace, obj.GetType(), isRoot, obj.GetType().Name + "_DetailView") {
             CurrentObject = obj;
             foreach (PropertyInfo property in ObjectType.GetProperties()) {
-                EditorAliasAttribute alias = property.GetCustomAttribute<EditorAliasAttribute>();
-                if (typeof(IList).IsAssignableFrom(property.PropertyType)) Items.Add(new ListPropertyEditor(this, property));
-                else if (alias != null && application.EditorTypes.TryGetValue(alias.Alias, out Type editorType)) {
-                    DXPropertyEditor editor = DXPropertyEditor.Create(editorType, this, property);
-                    editor.CurrentObject = obj;
-                    Items.Add(editor);
+                if (typeof(IList).IsAssignableFrom(property.PropertyType)) {
+                    Items.Add(new ListPropertyEditor(this, property));
+                    continue;
                 }
+                DXPropertyEditor editor = DXPropertyEditor.Create(this, property);
+                if (editor == null) continue;
+                editor.CurrentObject = obj;
+                Items.Add(editor);
             }
         }
         public List<ViewItem> Items { get; } = new List<ViewItem>();
