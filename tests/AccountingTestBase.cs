@@ -2,6 +2,7 @@ using System.Linq;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Win;
 using DevExpress.ExpressApp.Win.Editors;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using PelriNo.Accounting.Win;
 using PelriNo.BO;
@@ -49,11 +50,15 @@ namespace PelriNo.Accounting.Win.Tests {
             return ((GridListEditor)((ListView)listView).Editor).GridView;
         }
 
-        protected static void Type(GridView grid, int rowHandle, string fieldName, object value) {
+        protected static BaseEdit ShowEditor(GridView grid, int rowHandle, string fieldName) {
             grid.FocusedRowHandle = rowHandle;
             grid.FocusedColumn = grid.Columns[fieldName];
             grid.ShowEditor();
-            grid.ActiveEditor.EditValue = value;
+            return grid.ActiveEditor;
+        }
+
+        protected static void Type(GridView grid, int rowHandle, string fieldName, object value) {
+            ShowEditor(grid, rowHandle, fieldName).EditValue = value;
             grid.CloseEditor();
         }
     }

@@ -25,10 +25,7 @@ namespace PelriNo.Accounting.Win.Tests {
         }
 
         ButtonEditEx CellEditor(string fieldName) {
-            grid.FocusedRowHandle = 0;
-            grid.FocusedColumn = grid.Columns[fieldName];
-            grid.ShowEditor();
-            return (ButtonEditEx)grid.ActiveEditor;
+            return (ButtonEditEx)ShowEditor(grid, 0, fieldName);
         }
 
         // Clicks the open button; when a breakdown window opens, fills it and presses Accept.
