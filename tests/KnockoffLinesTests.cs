@@ -2,6 +2,7 @@ using System;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.SystemModule;
+using DevExpress.ExpressApp.Win.Editors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
 using PelriNo.Base.Win.Editors;
@@ -71,13 +72,18 @@ namespace PelriNo.Accounting.Win.Tests {
             Assert.Equal(25m, line.PayForProjectAmt);
         }
 
-        [Fact]
-        public void PayForAccountInReceiptLineDetailTakesBreakdownTotal() {
+        // The detail view of a matched line of a receipt's knockoff.
+        DetailView ReceiptLineView(out KnockoffDetailItem receiptLine) {
             ARReceipt receipt = new ARReceipt();
             receipt.KnockoffObj = NewKnockoff(receipt, "C1");
-            KnockoffDetailItem receiptLine = receipt.KnockoffObj.Details[0];
+            receiptLine = receipt.KnockoffObj.Details[0];
             receiptLine.Match = true;
-            DetailView view = (DetailView)Show(application.CreateDetailView(objectSpace, receiptLine, true)).View;
+            return (DetailView)Show(application.CreateDetailView(objectSpace, receiptLine, true)).View;
+        }
+
+        [Fact]
+        public void PayForAccountInReceiptLineDetailTakesBreakdownTotal() {
+            DetailView view = ReceiptLineView(out KnockoffDetailItem receiptLine);
             ButtonEditEx edit = (ButtonEditEx)view.FindItem("PayForAccountAmt").Control;
             edit.EditValue = null;
             Assert.False(OpenAndAccept(edit, null));
@@ -85,6 +91,18 @@ namespace PelriNo.Accounting.Win.Tests {
             Assert.True(OpenAndAccept(edit, breakdown =>
                 ((PayForAccount)breakdown).Lines.Add(new PayForAccountLine { Account = "4000", Amount = 30m })));
             Assert.Equal(30m, receiptLine.PayForAccountAmt);
+        }
+
+        [Fact]
+        public void LockedEditorOpensNoBreakdown() {
+            DetailView view = ReceiptLineView(out _);
+            foreach (string property in new[] { "PayForProjectAmt", "PayForAccountAmt" }) {
+                DXPropertyEditor editor = (DXPropertyEditor)view.FindItem(property);
+                editor.AllowEdit.SetItemValue("Locked", false);
+                ButtonEditEx edit = (ButtonEditEx)editor.Control;
+                edit.Focus();
+                Assert.False(OpenAndAccept(edit, null));
+            }
         }
 
         [Fact]

@@ -75,12 +75,12 @@ namespace PelriNo.Accounting.Win.Editors {
             UpdateButtons(edit);
         }
         /// <summary>
-        /// The open button is enabled only while there is a value, so an empty amount cannot open
-        /// the breakdown.
+        /// The open button is enabled only while there is a value and the editor allows editing, so
+        /// neither an empty amount nor a read-only one can open the breakdown.
         /// </summary>
         void UpdateButtons(ButtonEditEx edit) {
             bool hasValue = edit.EditValue != null && edit.EditValue != DBNull.Value;
-            edit.Properties.Buttons[0].Enabled = hasValue;
+            edit.Properties.Buttons[0].Enabled = hasValue && AllowEdit.ResultValue;
         }
         void properties_Enter(object sender, EventArgs e) {
             ButtonEditEx edit = (ButtonEditEx)sender;
@@ -112,8 +112,11 @@ namespace PelriNo.Accounting.Win.Editors {
             // commits.
             IObjectSpace popupObjectSpace = objectSpace.CreateNestedObjectSpace();
             PayForProject popupObject = popupObjectSpace.GetObject<PayForProject>(payForProject);
-            // Returns quietly when the object cannot be loaded into the nested space.
-            if (popupObject == null) return;
+            // Returns quietly, releasing the nested space, when the object cannot be loaded into it.
+            if (popupObject == null) {
+                popupObjectSpace.Dispose();
+                return;
+            }
 
             // On commit the editor takes the popup's TotalPayment, so the amount follows the
             // breakdown.
