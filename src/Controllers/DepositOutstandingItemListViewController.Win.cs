@@ -26,11 +26,11 @@ namespace PelriNo.Accounting.Win.Controllers
         {
             base.OnViewControlsCreated();
             GridListEditor editor = (GridListEditor)View.Editor;
-            GridView qnEGridView1 = editor.GridView;
+            GridView gridView = editor.GridView;
 
-            Setup(qnEGridView1);
+            Setup(gridView);
             var cp = new CheckColumnProvider();
-            cp.SetCheckBoxColumn(qnEGridView1, qnEGridView1.Columns["Checked"], null, true);
+            cp.SetCheckBoxColumn(gridView, gridView.Columns["Checked"], null, true);
         }
 
         public void Setup(GridView view)
@@ -45,9 +45,9 @@ namespace PelriNo.Accounting.Win.Controllers
             }
             // Setup subscribes again on each call, so calling it twice on one view runs the
             // handler twice per edit.
-            view.CellValueChanged += qnEGridView1_CellValueChanged;
+            view.CellValueChanged += gridView_CellValueChanged;
         }
-        private void qnEGridView1_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        private void gridView_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
             GridView view = (GridView)sender;
             IDepositOutstandingItem focusedRow = (IDepositOutstandingItem)view.GetRow(e.RowHandle);
