@@ -107,12 +107,12 @@ namespace PelriNo.Accounting.Win.Editors {
                 && detailItem.Match
                 && (detailItem.Owner?.Payment is ARReceipt || detailItem.Owner?.Payment is APPayment || detailItem.Owner?.Payment is JournalDetail)) {
                 PayForAccount payForAccount = detailItem.PayForAccount;
-                if (payForAccount != null) ShowPayForProjectPopup(edit, payForAccount);
+                if (payForAccount != null) ShowPayForAccountPopup(edit, payForAccount);
             }
         }
 
         #region popup view
-        private void ShowPayForProjectPopup(ButtonEditEx edit, PayForAccount payForAccount) {
+        private void ShowPayForAccountPopup(ButtonEditEx edit, PayForAccount payForAccount) {
             ShowViewParameters svp = new ShowViewParameters() { TargetWindow = TargetWindow.NewModalWindow };
             // A nested object space lets the popup edit without touching the parent until it
             // commits.
