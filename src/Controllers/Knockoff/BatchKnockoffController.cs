@@ -69,7 +69,7 @@ namespace PelriNo.Accounting.Win.Controllers.Knockoff
             foreach (var item in layoutControl.Items.OfType<LayoutControlItem>())
             {
                 var ctrl = item.Control;
-                if (ctrl is IViewHolder viewHolder)
+                if (ctrl is IViewHolder)
                 {
                     item.Spacing = new DevExpress.XtraLayout.Utils.Padding(0);
                 }
